@@ -6,6 +6,11 @@ public abstract class BasePage : System.Web.UI.Page
     
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (!IsAuthorized(Request.RawUrl))
+        {
+            Response.StatusCode = 403;
+            Response.End();
+        }
         PageLoad(sender, e);
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -34,6 +35,48 @@ public class SiteTests
     {
         Match m = Regex.Match(Get(client, "Default.aspx"), @"Amount (\d+), Visitor (\d+)");
         return new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) };
+    }
+
+    // The grid's keys in a page or an export, and those from first to last.
+    static string Keys(string text)
+    {
+        return String.Join(" ", Regex.Matches(text, @"K\d\d(?=<|\t)").Cast<Match>().Select(m => m.Value));
+    }
+
+    static string Keys(int first, int last)
+    {
+        return String.Join(" ", Enumerable.Range(first, last - first + 1).Select(i => "K" + i.ToString("00")));
+    }
+
+    [Fact]
+    public void FocusTurnsToThePageOfTheRow()
+    {
+        HttpClient client = SignedIn();
+        string page = Get(client, "Default.aspx?key=K17");
+        Assert.Equal(Keys(11, 20), Keys(page));
+        Assert.Matches(@"<tr class=""focused"">\s*<td>K17<", page);
+
+        page = Get(client, "Default.aspx?key=K99");
+        Assert.Equal(Keys(1, 10), Keys(page));
+        Assert.DoesNotContain("class=\"focused\"", page);
+    }
+
+    [Fact]
+    public void ExportAnswersAnAttachmentOfEveryRow()
+    {
+        HttpClient client = SignedIn();
+        string[][] types = { new[] { "Excel", "xls", "application/vnd.ms-excel" },
+            new[] { "Word", "rtf", "application/rtf" }, new[] { "PDF", "pdf", "application/pdf" } };
+        foreach (string[] type in types)
+        {
+            HttpContent content = client.GetAsync("Default.aspx?export=" + type[0]).Result.Content;
+            Assert.Equal("attachment; filename=Names." + type[1], content.Headers.ContentDisposition.ToString());
+            Assert.Equal(type[2], content.Headers.ContentType.MediaType);
+            string body = content.ReadAsStringAsync().Result;
+            Assert.StartsWith("List of names", body);
+            Assert.Equal(Keys(1, 25), Keys(body));
+        }
+        Assert.Equal(Keys(1, 10), Keys(Get(client, "Default.aspx?export=Text")));
     }
 
     [Fact]

@@ -23,7 +23,7 @@ public class LorvivanHttpApplication : System.Web.HttpApplication
         GC.Collect();
         GC.WaitForPendingFinalizers();
 
-        string amount;
+        string line;
         int count = 0;
         
         // Doc log truy cap
@@ -34,13 +34,13 @@ public class LorvivanHttpApplication : System.Web.HttpApplication
                 // Only the first line, the running access total, and the second, the last update
                 // text, are read; later lines are ignored. A non-numeric first line makes
                 // int.Parse throw at startup.
-                while ((amount = sr.ReadLine()) != null)
+                while ((line = sr.ReadLine()) != null)
                 {
                     count++;
                     if (count == 1)
-                        Application["Amount"] = int.Parse(amount);
+                        Application["Amount"] = int.Parse(line);
                     if (count == 2)
-                        Application["LastUpdate"] = amount;
+                        Application["LastUpdate"] = line;
                 }
                 sr.Close();
             }

@@ -24,8 +24,7 @@ public abstract class BasePage : System.Web.UI.Page
         {
             // Get the compared URL first.
             
-            string[] Parts = rawUrl.Split('?');
-            string url = Parts[0];
+            string url = rawUrl.Split('?')[0];
             
             // A missing session entry gives null, which is refused unless a listed right matches;
             // a super user skips the rights check.
